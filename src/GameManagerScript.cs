@@ -116,7 +116,7 @@ public class GameManagerScript : MonoBehaviour
         CurrentLevel = PlayerPrefs.GetInt("Level");
 
         // Any level below the highest unlocked one counts as a replay.
-        if (CurrentLevel < PlayerPrefs.GetInt("LevelsUnlocked")) {
+        if (CurrentLevel < PlayerPrefs.GetInt("LevelsUnlocked" + PlayerPrefs.GetInt("CurrentTheme"))) {
             levelAlreadyPlayed = true;
         } else {
             levelAlreadyPlayed = false;
@@ -644,8 +644,8 @@ public class GameManagerScript : MonoBehaviour
                             AudioSource.PlayClipAtPoint((AudioClip)Resources.Load("BUTTON"), GameObject.Find("BGMusic").transform.position);
                         }
 
-                        // Retry reloads the scene stored under "LevelToGo".
-                        Application.LoadLevel(PlayerPrefs.GetString("LevelToGo"));
+                        // Retry reloads the level's scene, kept in LoadingCode.LevelToGo.
+                        Application.LoadLevel(LoadingCode.LevelToGo);
 
                     }
                 }
@@ -839,7 +839,7 @@ public class GameManagerScript : MonoBehaviour
             Time.timeScale = 0;
             // Only failures on the highest unlocked level are counted, so replaying old levels
             // never raises the count that eases a level.
-            if (CurrentLevel == PlayerPrefs.GetInt("LevelsUnlocked"))
+            if (CurrentLevel == PlayerPrefs.GetInt("LevelsUnlocked" + PlayerPrefs.GetInt("CurrentTheme")))
             {
                 PlayerPrefs.SetInt("levelfailcount", PlayerPrefs.GetInt("levelfailcount") + 1);
             }

@@ -14,11 +14,12 @@ public class LevelManager : MonoBehaviour
 	public Transform[]  waypoints;
 	public bool  instantiatePlane;
 	int planesCount;
+	GameManagerScript ctr;
 	public Transform[] WaypointGroups;
 	// Use this for initialization
 	void Start () 
 	{
-		GameManagerScript ctr = GameObject.Find("GameManager").GetComponent<GameManagerScript>();
+		ctr = GameObject.Find("GameManager").GetComponent<GameManagerScript>();
 	}
 
 	// Update is called once per frame
@@ -38,13 +39,13 @@ public class LevelManager : MonoBehaviour
 	
 	/// <summary>
 	/// Counts the plane, waits a random delay, spawns it at a random start point on a random route,
-	/// then chains itself until planesCount reaches maxPlaneCount. At least one plane always
+	/// then chains itself until planesCount reaches the level's TotalFlights. At least one plane always
 	/// spawns.
 	/// </summary>
 	IEnumerator PlaneInstant()
  	{
 		 	Transform TempPos= initPos[Random.Range(0,initPos.Length)].gameObject.transform;
-			print("plane instantiated"+planesCount+"_"+maxPlaneCount);
+			print("plane instantiated"+planesCount+"_"+ctr.TotalFlights);
 			planesCount++;
 			// Integer Random.Range excludes its upper bound, so the delay runs from minDelayTime
 			// to maxDelayTime minus 1 seconds. Patrol speed follows the same rule.
@@ -61,7 +62,7 @@ public class LevelManager : MonoBehaviour
 			 newPlane.gameObject.GetComponent<waypointscript>().wayPoints=waypoints;
    			 newPlane.gameObject.GetComponent<waypointscript>().Patrolspeed =Random.Range(minPatrolSpeed,MaxPatrolSpeed);
 
-		 	if(planesCount<maxPlaneCount)
+		 	if(planesCount<ctr.TotalFlights)
 		 	{  
 				 StartCoroutine("PlaneInstant");
 		 	}

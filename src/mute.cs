@@ -1,6 +1,7 @@
 using UnityEngine;
 
-public class muteScript : MonoBehaviour {
+public class mute : MonoBehaviour {
+	public static bool mute1;
 
 	// Use this for initialization
 	void Start () {
