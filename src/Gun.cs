@@ -57,10 +57,12 @@ public class Gun : MonoBehaviour {
 
 		Transform view = Camera.main.transform;
 		GameObject hit = null;
+		float nearest = float.MaxValue;
 		foreach (GameObject target in GameObject.FindGameObjectsWithTag("Target")) {
 			Vector3 line = target.transform.position - view.position;
-			if (Vector3.Angle(view.forward, line) <= HitAngle && (!hit || line.magnitude < Vector3.Distance(hit.transform.position, view.position))) {
+			if (Vector3.Angle(view.forward, line) <= HitAngle && line.magnitude < nearest) {
 				hit = target;
+				nearest = line.magnitude;
 			}
 		}
 		if (hit) {
