@@ -419,7 +419,7 @@ public class GameManagerScript : MonoBehaviour
                     LDTargetText2.text =":\t" + TargetCount;
                     // Seconds are not zero-padded here: 80 shows as "1:20 s", 65 as "1:5 s".
                     LDTargetTime2.text = ":\t" + Mathf.RoundToInt(time_to_complete)/60 + ":" +  Mathf.RoundToInt(time_to_complete)%60 + " s";
-                    int random = UnityEngine.Random.Range(0, 2);
+                    int random = UnityEngine.Random.Range(0, 3);
                     if (random == 0) {
                         levelTextDetails.text = "YOU HAVE A LIMITED TIME TO DESTROY\nENEMIES PLOT. BLOW EM'UP IN TIME!";
                     } else if (random == 1) {
@@ -451,7 +451,7 @@ public class GameManagerScript : MonoBehaviour
                 LDTargetText2.text = ":\t" + TargetCount;
                 LDTargetTime2.text = ":\tN/A";
 
-                int random = UnityEngine.Random.Range(0, 2);
+                int random = UnityEngine.Random.Range(0, 3);
                 if (random == 0) {
                     levelTextDetails.text = "ATTACK AND SHOOT DOWN ALL ENEMIES\n BEFORE THEY ESCAPE.";
                 } else if (random == 1) {
@@ -607,8 +607,10 @@ public class GameManagerScript : MonoBehaviour
                             AudioSource.PlayClipAtPoint((AudioClip)Resources.Load("BUTTON"), GameObject.Find("BGMusic").transform.position);
                         }
 
-                        // The music source is re-enabled before the menu loads.
+                        // The music source and the listener volume that HideHud zeroed are
+                        // restored before the menu loads.
                         GameObject.Find("BGMusic").GetComponent<AudioSource>().enabled = true;
+                        AudioListener.volume = 1;
                         Application.LoadLevel("MenuNew");
 
                     }
@@ -692,6 +694,7 @@ public class GameManagerScript : MonoBehaviour
                         AudioSource.PlayClipAtPoint((AudioClip)Resources.Load("BUTTON"), GameObject.Find("BGMusic").transform.position);
                     }
                 
+                        AudioListener.volume = 1;
                         Application.LoadLevel("GunselectionNew");
                     
                 }

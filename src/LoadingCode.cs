@@ -35,10 +35,10 @@ public class LoadingCode : MonoBehaviour
 		{
 			// The width grows with i. At 1280 px wide and i = 50, it is 1280 × 382/1280 × 0.5 =
 			// 191 px.
-			Propgressbar.pixelInset  = new Rect(0f,0f, Screen.width * ((textureWidth - 18) / buildTexPageWidth) * (i/100), Screen.height * ((textureHieght - 25)/ buildTexPageWidth));
+			Propgressbar.pixelInset  = new Rect(0f,0f, Screen.width * ((textureWidth - 18) / buildTexPageWidth) * (i/100), Screen.height * ((textureHieght - 25)/ buildTexPageheight));
 		}
 		
-		loadBg.pixelInset  = new Rect(0f,0f, Screen.width  * (textureWidth / buildTexPageWidth), Screen.height  * (textureHieght / buildTexPageWidth));
+		loadBg.pixelInset  = new Rect(0f,0f, Screen.width  * (textureWidth / buildTexPageWidth), Screen.height  * (textureHieght / buildTexPageheight));
 		print (i);
 		LoadingPer.text = i.ToString()+"%";
 		

@@ -109,11 +109,14 @@ public class GameTests {
             Assert.NotNull(GameObject.Find("upgradeGunPage"));
             Assert.Null(GameObject.Find("levelDatails"));
             Assert.Equal(0, Time.timeScale);
-            Play("click upgradeCloseBtn", "wait 1.1");
-            Assert.Equal(1, Time.timeScale);
-            Assert.Equal(1f, GameObject.Find("upgradeGunPage").transform.position.y, 3);
             Play("click upgradeOKBtn");
             Assert.Equal("GunselectionNew", Scene);
+            Assert.Equal(1, AudioListener.volume);
+
+            Enter(1);
+            Play("click crossBtn", "click upgradeCloseBtn", "wait 1.1");
+            Assert.Equal(1, Time.timeScale);
+            Assert.Equal(1f, GameObject.Find("upgradeGunPage").transform.position.y, 3);
         } finally {
             LevelselectionNew.canUpgradeGun = false;
         }
@@ -157,6 +160,7 @@ public class GameTests {
         Assert.Equal("MenuNew", Scene);
         Assert.Same(music, GameObject.Find("BGMusic"));
         Assert.True(music.GetComponent<AudioSource>().enabled);
+        Assert.Equal(1, AudioListener.volume);
     }
 
     [Fact]

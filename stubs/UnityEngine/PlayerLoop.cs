@@ -41,6 +41,7 @@ namespace UnityEngine {
             pendingLevel = null;
             PlayerPrefs.DeleteAll();
             Time.timeScale = 1;
+            AudioListener.volume = 1;
             Input.held.Clear();
             Input.EndFrame();
         }
