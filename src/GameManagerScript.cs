@@ -194,7 +194,7 @@ public class GameManagerScript : MonoBehaviour
         GuiTextureSizer(healthred, 156, 40);
         GuiTextureSizer(MagTexture, 200, 68);
         GuiTextureSizer(reloadTexture, 168, 56);
-        GuiTextureSizer(introTextMask, 1280, 800);
+        GuiTextureSizer(introTextMask, buildTexPageWidth, buildTexPageHeight);
         // Font sizes follow screen width with integer division. For example, 1920 / 15 gives 128.
         introText.fontSize = Screen.width / 15;
         
