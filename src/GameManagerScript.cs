@@ -433,7 +433,7 @@ public class GameManagerScript : MonoBehaviour
 				levelDText.text = string.Empty;
 				// The bonus popup swaps the details background for the "BonusPopUP" texture from
 				// Resources and clears the title.
-				leveldetaisBG.GetComponent<GUITexture>().texture = Resources.Load("BonusPopUP") as Texture;
+				leveldetaisBG.texture = Resources.Load("BonusPopUP") as Texture;
                     LDTargetText2.text = ":\t" + 0;
 
                     LDTargetTime2.text = ":\t" + Mathf.RoundToInt(time_to_complete)/60 + ":" +  Mathf.RoundToInt(time_to_complete)%60 + " s";
