@@ -7,7 +7,7 @@ public class LoadingCode : MonoBehaviour
 	public GUITexture loadBg;
 	public GUIText LoadingPer;
 	public GUIText DescriptionText;
-	float i=1;
+	float percent=1;
 	private float textureWidth;
 	private float textureHieght;
 	
@@ -26,21 +26,21 @@ public class LoadingCode : MonoBehaviour
 	void Update ()
 	{
 		
-		// One increment is queued every frame, so after the first second i rises about once per
-		// frame.
+		// One increment is queued every frame, so after the first second percent rises about once
+		// per frame.
 		Invoke("incrmentMethod",(1));
 		
 		
-		if(i>5)
+		if(percent>5)
 		{
-			// The width grows with i. At 1280 px wide and i = 50, it is 1280 × 382/1280 × 0.5 =
-			// 191 px.
-			Propgressbar.pixelInset  = new Rect(0f,0f, Screen.width * ((textureWidth - 18) / buildTexPageWidth) * (i/100), Screen.height * ((textureHieght - 25)/ buildTexPageheight));
+			// The width grows with percent. At 1280 px wide and percent = 50, it is
+			// 1280 × 382/1280 × 0.5 = 191 px.
+			Propgressbar.pixelInset  = new Rect(0f,0f, Screen.width * ((textureWidth - 18) / buildTexPageWidth) * (percent/100), Screen.height * ((textureHieght - 25)/ buildTexPageheight));
 		}
 		
 		loadBg.pixelInset  = new Rect(0f,0f, Screen.width  * (textureWidth / buildTexPageWidth), Screen.height  * (textureHieght / buildTexPageheight));
-		print (i);
-		LoadingPer.text = i.ToString()+"%";
+		print (percent);
+		LoadingPer.text = percent.ToString()+"%";
 		
 		LoadingPer.fontSize=Screen.width/35;
 		DescriptionText.fontSize=Screen.width/25;
@@ -48,12 +48,12 @@ public class LoadingCode : MonoBehaviour
 	
 	void incrmentMethod()
 	{
-		if(i<100)
+		if(percent<100)
 		{
-			i++;
+			percent++;
 		}
 		
-		if(i==100)
+		if(percent==100)
 		{
 			Application.LoadLevel (LevelToGo);
 		}
